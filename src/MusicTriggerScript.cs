@@ -37,6 +37,11 @@ public class MusicTriggerScript : MonoBehaviour {
                 {
                     musicController.GetComponent<MusicControllerScript>().StopTrack(trackNumber);
                 }
+
+                if ((triggerAction == tAction.StopAll) && musicController)
+                {
+                    musicController.GetComponent<MusicControllerScript>().StopAll();
+                }
                 Destroy(this.gameObject);
             }
     }
