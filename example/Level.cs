@@ -117,7 +117,7 @@ public static class Level
         return collider;
     }
 
-    public static Transform Child(GameObject parent, string name, float x, float y)
+    static Transform Child(GameObject parent, string name, float x, float y)
     {
         Transform child = new GameObject(name).transform;
         child.parent = parent.transform;
