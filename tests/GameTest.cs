@@ -19,13 +19,14 @@ public abstract class GameTest
     }
 
     /// <summary>
-    /// The player standing on a wide box of the given layer, with the Steamworks object.
+    /// The player at height y (0.5 stands) over a wide box of the given layer, with the Steamworks
+    /// object.
     /// </summary>
-    protected static ManControllerScript PlayerOn(int layer)
+    protected static ManControllerScript PlayerOn(int layer, float y = 0.5f)
     {
         new GameObject("Steamworks").AddComponent<Steamworks>();
         Level.Box("Floor", 0, -0.5f, 40, 1).gameObject.layer = layer;
-        return Level.Player(0, 0.5f);
+        return Level.Player(0, y);
     }
 
     /// <summary>

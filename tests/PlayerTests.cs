@@ -10,9 +10,7 @@ public class PlayerTests : GameTest
     [Fact]
     public void RunsRightLandsAndJumps()
     {
-        new GameObject("Steamworks").AddComponent<Steamworks>();
-        Level.Box("Ground", 0, -0.5f, 40, 1).gameObject.layer = Level.GroundLayer;
-        ManControllerScript man = Level.Player(0, 1);
+        ManControllerScript man = PlayerOn(Level.GroundLayer, 1);
         Animator anim = man.GetComponent<Animator>();
 
         Engine.Run(30);
