@@ -98,7 +98,7 @@ public class MonsterControllerScript : MonoBehaviour {
         {
             Destroy(other.gameObject);
             monsterHP -= 10f;
-            if (monsterHP <= 0f)
+            if (monsterHP <= 0f && !isDead)
             {
                 // Needs an object named "EnemyDataSender" with GameSteamStats. Circle colliders go
                 // at once, and box colliders stay until the body rests.

@@ -86,8 +86,9 @@ void Start ()
     
     void OnTriggerExit2D(Collider2D other)
     {
-        // Exit sets the parent to null whatever it was.
-        other.gameObject.transform.parent = null;
+        // Exit lets go only of what this platform holds.
+        if (other.gameObject.transform.parent == transform)
+            other.gameObject.transform.parent = null;
         ManControllerScript man = other.gameObject.GetComponent<ManControllerScript>();
         if (man)
             man.isOnPlatform = false;

@@ -4,7 +4,7 @@ using UnityEngine;
 /// The ladder swings open once it comes within 0.5 of the object tagged ShipLadderTrigger.
 /// </summary>
 public class ShipLaderScript : MonoBehaviour {
-    private float laderRotationSpeed = 0.3f;
+    private float laderRotationSpeed = 18f;
     float openAngleTimer = 1.5f;
     private bool laderOpening = false;
     float triggerRadius = 0.5f;
@@ -26,9 +26,8 @@ public class ShipLaderScript : MonoBehaviour {
         {
             if (openAngleTimer > 0)
             {
-                // Rotates 0.3 degrees per frame, so the final angle depends on frame rate: about
-                // 27 degrees at 60 fps over 1.5 s.
-                transform.Rotate(new Vector3(0, 0, 1), -laderRotationSpeed);
+                // Rotates 18 degrees per second, so it opens about 27 degrees over 1.5 s.
+                transform.Rotate(new Vector3(0, 0, 1), -laderRotationSpeed * Time.deltaTime);
                 openAngleTimer -= Time.deltaTime;
             } else
             {

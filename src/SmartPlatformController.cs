@@ -50,7 +50,7 @@ public class SmartPlatformController : MonoBehaviour {
             // stay under twice routePointRadius, or the platform can pass the point and keep
             // going.
             transform.position = transform.position + ((Vector3)routeDirection)* smartPlatformSpeed* Time.deltaTime;
-            if (Vector3.Distance(transform.position, routePoint) < routePointRadius) movePlatform = false;
+            if (Vector2.Distance(transform.position, routePoint) < routePointRadius) movePlatform = false;
         }
 
 	}

@@ -27,10 +27,12 @@ public class TextViewerScript : MonoBehaviour {
 	void Update () {
 	if(inFlag==true)
 	{
-	// A fadeInTime of zero makes this infinite, so the label jumps straight to full opacity.
+	// A fadeInTime of zero makes this step infinite; it is held at 1 below, so the label jumps
+	// straight to full opacity.
 	fadeParametr += (1/fadeInTime) * Time.deltaTime;
 	if(fadeParametr>=1)
 		{
+		fadeParametr=1;
 		inFlag=false;
 		showFlag=true;
 		}

@@ -29,6 +29,16 @@ public class WorldTests : GameTest
         Engine.Run(20);
         Assert.DoesNotContain(GUI.labels, label => label.text == "Jump!");
         Assert.False(GameObject.Find("TextViewer(Clone)"));
+
+        // With no fade-in the hint shows at once, then still fades out and goes.
+        hint = Trigger("Hint", 0, 0).gameObject.AddComponent<TextTriggerScript>();
+        hint.textViewerPref = viewer;
+        hint.textMessage = "Run!";
+        hint.showTime = hint.fadeOutTime = 0.5f;
+        Engine.Run(5);
+        Assert.Equal(1f, Label("Run!").color.a);
+        Engine.Run(70);
+        Assert.False(GameObject.Find("TextViewer(Clone)"));
     }
 
     [Fact]
@@ -96,6 +106,8 @@ public class WorldTests : GameTest
         GameObject player = Body(5, 0);
         SmartPlatformController smart = Level.Box("Smart", 0, 0, 2, 0.2f).gameObject.AddComponent<SmartPlatformController>();
         smart.RoutePoint = new GameObject("Point").transform;
+        // It stands at a depth of its own and still stops at the point.
+        smart.transform.position = new Vector3(0, 0, 1);
         smart.RoutePoint.position = new Vector3(3, 0, 0);
         Engine.Run(30);
         Assert.Equal(0, smart.transform.position.x);
