@@ -45,7 +45,7 @@ void Start ()
 		
         // The radius must exceed the travel per step (0.02 at speed 1 with a 0.02 s step), or a
         // point can be overshot.
-        if (Vector3.Distance(transform.position, activeRoutePoint) < routePointRadius)
+        if (Vector2.Distance(transform.position, activeRoutePoint) < routePointRadius)
         {
             routePointNumber++;
             if (routePointNumber > InnerRoutePoints.Count-1)

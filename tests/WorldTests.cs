@@ -76,6 +76,8 @@ public class WorldTests : GameTest
         moving.startByTrigger = true;
         moving.routePoints = new List<Transform> { new GameObject("A").transform, new GameObject("B").transform };
         moving.routePoints[1].position = new Vector3(2, 0, 0);
+        // It stands at a depth of its own and still reaches its points.
+        platform.transform.position = new Vector3(0, 0, 1);
         Engine.Run(30);
         Assert.Equal(0, platform.transform.position.x);
 
