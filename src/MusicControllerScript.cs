@@ -100,12 +100,12 @@ public class MusicControllerScript : MonoBehaviour {
         startFlag = true;
     }
 
-    private void SmoothStop(int sTN)
+    private void SmoothStop(int tNum)
     {
-        if (sTN == trackNum && startFlag) startFlag = false;
+        if (tNum == trackNum && startFlag) startFlag = false;
 
-        stopTrackNum=sTN;
-        stopVolume = soundTrack[sTN].volume;
+        stopTrackNum=tNum;
+        stopVolume = soundTrack[tNum].volume;
         stopFlag = true;
     }
 

@@ -4,34 +4,34 @@ using UnityEngine;
 /// The ladder swings open once it comes within 0.5 of the object tagged ShipLadderTrigger.
 /// </summary>
 public class ShipLaderScript : MonoBehaviour {
-    private float laderRotationSpeed = 18f;
+    private float ladderRotationSpeed = 18f;
     float openAngleTimer = 1.5f;
-    private bool laderOpening = false;
+    private bool ladderOpening = false;
     float triggerRadius = 0.5f;
-    GameObject ladderTriggrer;
+    GameObject ladderTrigger;
 
 	
 	void Start () {
-        ladderTriggrer = GameObject.FindGameObjectWithTag("ShipLadderTrigger");
+        ladderTrigger = GameObject.FindGameObjectWithTag("ShipLadderTrigger");
 	}
 	
 	void Update () 
     {
-	    if (ladderTriggrer && Vector2.Distance(transform.position, ladderTriggrer.transform.position) <= triggerRadius)
+	    if (ladderTrigger && Vector2.Distance(transform.position, ladderTrigger.transform.position) <= triggerRadius)
             {
-                Destroy(ladderTriggrer);
-                laderOpening = true;            
+                Destroy(ladderTrigger);
+                ladderOpening = true;            
             }
-	    if (laderOpening)
+	    if (ladderOpening)
         {
             if (openAngleTimer > 0)
             {
                 // Rotates 18 degrees per second, so it opens about 27 degrees over 1.5 s.
-                transform.Rotate(new Vector3(0, 0, 1), -laderRotationSpeed * Time.deltaTime);
+                transform.Rotate(new Vector3(0, 0, 1), -ladderRotationSpeed * Time.deltaTime);
                 openAngleTimer -= Time.deltaTime;
             } else
             {
-                laderOpening = false;
+                ladderOpening = false;
                 // Colliders are removed once it has fully opened.
                 foreach (BoxCollider2D boxCollider in gameObject.GetComponents<BoxCollider2D>())
                 {

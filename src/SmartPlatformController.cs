@@ -16,7 +16,7 @@ public class SmartPlatformController : MonoBehaviour {
     private Vector2 routeDirection;
     private GameObject player;
     private Vector2 routePoint;
-    private float routeDistation;
+    private float routeDistance;
     
     private bool startFlag = false;
 
@@ -28,7 +28,7 @@ public class SmartPlatformController : MonoBehaviour {
         // The direction is fixed at Start, so later moves of RoutePoint are not followed.
         routeDirection = new Vector2(routePoint.x - transform.position.x, routePoint.y - transform.position.y);
         routeDirection.Normalize();
-        routeDistation = Vector2.Distance(routePoint, transform.position);
+        routeDistance = Vector2.Distance(routePoint, transform.position);
 	}
 	
 	void Update () {

@@ -9,18 +9,18 @@ public class TextViewerScript : MonoBehaviour {
 	public float fieldWidth=100;
     public float fieldHeight=100;
     public string fieldText = "arrows or WASD - move, SPACE - jump \n  R - restart.";
-    private float fadeParametr;
+    private float fadeParameter;
     public float fadeInTime=1;
     public float showTime=1;
     public float fadeOutTime=1;
     private bool inFlag;
     private bool showFlag;
 	private bool outFlag;
-	private float showtimer;
+	private float showTimer;
 	// Use this for initialization
 	void Start () {
 	inFlag = true;
-	showtimer=0;
+	showTimer=0;
 	}
 	
 	// Update is called once per frame
@@ -29,18 +29,18 @@ public class TextViewerScript : MonoBehaviour {
 	{
 	// A fadeInTime of zero makes this step infinite; it is held at 1 below, so the label jumps
 	// straight to full opacity.
-	fadeParametr += (1/fadeInTime) * Time.deltaTime;
-	if(fadeParametr>=1)
+	fadeParameter += (1/fadeInTime) * Time.deltaTime;
+	if(fadeParameter>=1)
 		{
-		fadeParametr=1;
+		fadeParameter=1;
 		inFlag=false;
 		showFlag=true;
 		}
 	}
 	if(showFlag==true)
 		{
-		showtimer+=Time.deltaTime;
-			if(showtimer>=showTime)
+		showTimer+=Time.deltaTime;
+			if(showTimer>=showTime)
 			{
 			showFlag=false;
 			outFlag=true;
@@ -48,8 +48,8 @@ public class TextViewerScript : MonoBehaviour {
 		}
 	if(outFlag==true)
 		{
-		fadeParametr -= (1/fadeOutTime) * Time.deltaTime;
-			if(fadeParametr<=0)
+		fadeParameter -= (1/fadeOutTime) * Time.deltaTime;
+			if(fadeParameter<=0)
 			{
 				Destroy(gameObject);	
 			}
@@ -61,8 +61,8 @@ public class TextViewerScript : MonoBehaviour {
 	{
     if(skin)
         GUI.skin = skin;
-	// Tinting every following GUI call with fadeParametr as alpha is what makes the label fade.
-	GUI.color = new Color(1, 1, 1, fadeParametr);
+	// Tinting every following GUI call with fadeParameter as alpha is what makes the label fade.
+	GUI.color = new Color(1, 1, 1, fadeParameter);
 	// Centred horizontally, and its centre sits a quarter of the way down the screen.
 	GUI.Label (new Rect(Screen.width/2-fieldWidth/2, (Screen.height/4) - fieldHeight/2, fieldWidth, fieldHeight), fieldText);
 	}

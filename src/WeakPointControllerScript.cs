@@ -14,7 +14,7 @@ public class WeakPointControllerScript : MonoBehaviour {
     public GameObject bossBody;
     public AudioSource takeDamageSound;
     public AudioSource deathSound;
-    private bool deathSoungFlag=false;
+    private bool deathSoundFlag=false;
 	// Use this for initialization
 	void Start()
     {
@@ -96,11 +96,11 @@ public class WeakPointControllerScript : MonoBehaviour {
                         Destroy(collider);
                     }
                     anim.SetTrigger("Death");
-                    if(!deathSoungFlag)
+                    if(!deathSoundFlag)
                     if (deathSound)
                     {
                         deathSound.Play();
-                        deathSoungFlag = true;
+                        deathSoundFlag = true;
                     }
 
                     // Removing only this script leaves the object in place so the death animation
