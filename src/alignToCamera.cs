@@ -5,7 +5,7 @@ public class alignToCamera : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-	Cam = GameObject.FindWithTag("MainCamera") as GameObject;
+	Cam = GameObject.FindWithTag("MainCamera");
 	}
 	
 	// Update is called once per frame
