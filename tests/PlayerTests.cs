@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 9: the player's controller, its bullets, the pause menu and the HUD.
+/// The player's controller, its bullets, the pause menu and the HUD.
 /// </summary>
 public class PlayerTests : GameTest
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 10 to 20: hints, monsters, platforms, music, the boss, the ending, the ship, screen and
+/// Hints, monsters, platforms, music, the boss, the ending, the ship, screen and
 /// camera followers, saved data and achievements.
 /// </summary>
 public class WorldTests : GameTest
